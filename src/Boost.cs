@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Pickup that starts a boost when it meets a standing slice.
+/// </summary>
+public class Boost : MonoBehaviour
+{
+
+    public GameObject particle;
+    public GameObject components;
+
+    void OnTriggerEnter(Collider coll)
+    {
+        int layer = coll.gameObject.layer;
+        if (layer == Layers.slice)
+        {
+            SliceCollider sliceCollider = coll.gameObject.GetComponent<SliceCollider>();
+
+            // Falling slices cannot collect it.
+            if (sliceCollider.slice.isToRotateAndFall)
+            {
+                return;
+            }
+
+            SoundManager.instance.PlaySound(SoundManager.instance.sound_power);
+            BallManager.instance.BoostStart();
+            // Hides the model and plays the particle.
+            components.SetActive(false);
+            particle.SetActive(true);
+        }
+        else if (layer == Layers.recycler)
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
+}
