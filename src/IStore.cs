@@ -1,7 +1,7 @@
 using UnityEngine;
 using Soomla.Store;
 using Unity.Lang;
-using Notification;
+using static Notification;
 
 /// <summary>
 /// Wrapper script for Unity-Soomla In App Purchasing

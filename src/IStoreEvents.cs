@@ -1,6 +1,6 @@
 using UnityEngine;
 using Soomla.Store;
-using Notification;
+using static Notification;
 using UnityApp.Ads;
 using com.ralvetro.services.Analytics;
 

@@ -1,0 +1,5 @@
+public enum BallNumber {
+	FirstBall,
+	SecondBall,
+	ThirdBall
+}

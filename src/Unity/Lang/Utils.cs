@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Unity.Lang {
+
+	public static class Utils {
+
+		/// <summary>
+		/// A stored count, such as the store's balance of an item.
+		/// </summary>
+		public static int GetInt (string key) {
+			return PlayerPrefs.GetInt(key);
+		}
+
+		/// <summary>
+		/// Opens the address.
+		/// </summary>
+		public static void isC4NOP (string url) {
+			Application.OpenURL(url);
+		}
+	}
+}
