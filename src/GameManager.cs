@@ -59,15 +59,16 @@ public class GameManager : MonoBehaviour {
 		}
 		GlobalData.isInGamePlay = true;
 
-		// The tutorial is set before OnGamePlay, whose listeners check it.
-		if (!PlayerPrefs.HasKey(KEY_TUTORIAL_DONE)) {
-			GlobalData.isInTutorial = true;
+		// The tutorial is set before OnGamePlay, whose listeners check it, and raised after it, so
+		// its prompt replaces the run's counters.
+		GlobalData.isInTutorial = !PlayerPrefs.HasKey(KEY_TUTORIAL_DONE);
+		OnGamePlay();
+		if (GlobalData.isInTutorial) {
 			OnTutorial();
 		}
-		OnGamePlay();
 
 		startTime = Time.time;
-		AnalyticsService.ReportPlayWithCharacter(PurchaseManager.instance.lastPlayerName);
+		AnalyticsService.ReportPlayWithCharacter(PurchaseManager.instance.GetLastPlayerName());
 	}
 
 	/// <summary>

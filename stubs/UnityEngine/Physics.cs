@@ -114,8 +114,8 @@ namespace UnityEngine
 			overlaps = now;
 			foreach ((Collider a, Collider b) in began)
 			{
-				Send(a.gameObject, "OnTriggerEnter", b);
-				Send(b.gameObject, "OnTriggerEnter", a);
+				SendTrigger(a, b);
+				SendTrigger(b, a);
 			}
 
 			Collider2D[] colliders2D = Engine.All<Collider2D>().Where(c => c.Usable).ToArray();
@@ -140,12 +140,25 @@ namespace UnityEngine
 				body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
 		}
 
+		/// <summary>To the collider's object and, as in Unity, to the object of the Rigidbody it is attached to.</summary>
+		static void SendTrigger(Collider c, Collider other)
+		{
+			Send(c.gameObject, "OnTriggerEnter", other);
+			for (Transform t = c.transform.parent; t != null; t = t.parent)
+				if (t.GetComponent<Rigidbody>() != null) { Send(t.gameObject, "OnTriggerEnter", other); break; }
+		}
+
 		static void Send(GameObject go, string message, object other)
 		{
 			if (go.destroyed || !go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour mb && !mb.destroyed) Engine.Call(mb, message, other);
 		}
+	}
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic;
 	}
 
 	public class Collider2D : Component
