@@ -23,6 +23,8 @@ namespace Example
 			keep.gameObject.Add<AdExpert>();
 			keep.gameObject.Add<Permission>();
 			keep.gameObject.Add<ShareService>();
+			// The theme is picked once per start of the program and advances at each game over.
+			var themes = keep.gameObject.Add<ThemeManager>();
 
 			GameObject[] models = new GameObject[PlayerCards.Count];
 			GameObject[] cards = new GameObject[PlayerCards.Count];
@@ -38,7 +40,6 @@ namespace Example
 			purchases.purchaseableItems = cards;
 			managers.Add<Difficulty>();
 			var slices = managers.Add<SliceManager>();
-			var themes = managers.Add<ThemeManager>();
 			var input = managers.Add<InputManager>();
 			managers.Add<PowerupManager>();
 			managers.Add<AchievementService>();
@@ -232,15 +233,16 @@ namespace Example
 			ui.menuOverlay = Btn("MenuOverlay", canvas, 0, 0, game.StartGame, null, 1080, 1920).gameObject;
 			ui.menuOverlay.GetComponent<Image>().color = new Color(0, 0, 0, 0);
 			input.taptap = Picture("TapHint", canvas, 0, -300, 200, 200, "tap_hint").gameObject;
-			var resize = input.taptap.Add<ForceResize>();
-			resize.rect = input.taptap.GetComponent<RectTransform>();
-			resize.scaleIPhone5 = Vector3.one;
-			resize.ancorIPhone5 = new Vector3(0, -300, 0);
 
 			// The menu.
 			ui.logo = Picture("Logo", top, 0, 1000, 600, 200, "logo").rectTransform();
 			ui.tapToPlay = Localized("tap_to_play", center, 0, -1150).rectTransform();
-			Transform menuBottom = Ui("MenuBottom", bottom, 0, 150).transform;
+			// The menu's bottom row sits higher on a 16:9 screen than in the editor's layout.
+			Transform menuBottom = Ui("MenuBottom", bottom, 0, 100).transform;
+			var resize = menuBottom.gameObject.Add<ForceResize>();
+			resize.rect = menuBottom.GetComponent<RectTransform>();
+			resize.scaleIPhone5 = Vector3.one;
+			resize.ancorIPhone5 = new Vector3(0, 150, 0);
 			ui.wheel = Btn("Wheel", menuBottom, -1000, -330, () => navigation.LoadLevel(Navigation.LEVEL.FORTUNE_WHEEL)).rectTransform();
 			ui.moreGames = Btn("MoreGames", menuBottom, -700, -700, FacebookService.LikeCyravanOnFacebook).rectTransform();
 			ui.settings = Btn("Settings", menuBottom, 700, -700, () => { ui.HideMenuUI(); ui.ShowSettingsUI(); }).rectTransform();
@@ -269,7 +271,7 @@ namespace Example
 			// The best-score celebration.
 			GameObject celebration = Ui("BestScoreCelebration", scores, 0, 90);
 			ui.bestScoreMenu = celebration.GetComponent<RectTransform>();
-			best.bestScoreParent = celebration;
+			best.bestScoreParent = Picture("BestGlow", celebration.transform, 0, 0, 400, 200, "best_glow").gameObject;
 			Image badge = Picture("BestBadge", celebration.transform, 0, 0, 200, 100, "best_badge");
 			best.bestScoreBadgeGO = badge.gameObject;
 			best.bestScoreBadgeImage = badge;

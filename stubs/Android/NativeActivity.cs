@@ -41,10 +41,11 @@ public static class NativeActivity
 		Debug.Log("Android share: " + subject + " - " + text);
 	}
 
-	/// <summary>Takes back the permissions and forgets the shares (for the tests).</summary>
+	/// <summary>Takes back the permissions and forgets the shares and listeners (for the tests).</summary>
 	public static void Reset()
 	{
 		granted.Clear();
 		Shared.Clear();
+		OnPermissionGranted = OnPermissionDeniedOnce = OnPermissionDeniedForever = delegate { };
 	}
 }

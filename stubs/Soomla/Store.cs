@@ -205,6 +205,21 @@ namespace Soomla.Store
 			StoreEvents.OnItemPurchased(item, string.Empty);
 		}
 
+		/// <summary>Forgets the catalogue and every listener, as a new start of the program would (for the tests).</summary>
+		public static void Reset()
+		{
+			items.Clear();
+			Initialized = false;
+			StoreEvents.OnSoomlaStoreInitialized = delegate { };
+			StoreEvents.OnItemPurchaseStarted = delegate { };
+			StoreEvents.OnItemPurchased = delegate { };
+			StoreEvents.OnMarketPurchaseCancelled = delegate { };
+			StoreEvents.OnUnexpectedStoreError = delegate { };
+			StoreEvents.OnRestoreTransactionsStarted = delegate { };
+			StoreEvents.OnRestoreTransactionsFinished = delegate { };
+			StoreEvents.OnCurrencyBalanceChanged = delegate { };
+		}
+
 		internal static VirtualItem Item(string itemId)
 		{
 			if (!Initialized || !items.TryGetValue(itemId, out VirtualItem item)) throw new KeyNotFoundException("No store item " + itemId);
