@@ -20,7 +20,7 @@ public abstract class GameTest : IDisposable
 {
 	static GameTest()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "playerprefs-tests-" + Environment.ProcessId + ".json"));
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "playerprefs-tests.json"));
 		Program.RegisterScenes();
 	}
 

@@ -222,12 +222,15 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void SlicesEnteringTheFallerFallAndTheThemeAdvancesAtGameOver()
+	public void SlicesFallAwayTheMarkerClimbsPastTheViewAndTheThemeAdvancesAtGameOver()
 	{
 		StartRun();
 		int theme = ThemeManager.themeIndex;
-		Play(6);
+		Play(20);
+		Assert.True(ScoreManager.score > 40);
 		Assert.Contains(Slices, s => s.isToRotateAndFall);
+		Assert.Equal("50 Meters", MeterMarker.instance.textMesh.text);
+		Assert.Contains(Slices, s => s.isSliceHidden && s.transform.position.y == 50);
 		EndRun();
 		Assert.Equal((theme + 1) % 10, ThemeManager.themeIndex);
 	}
