@@ -12,7 +12,8 @@ namespace Example
 	{
 		public static readonly int[] Prizes = { 10, 50, 20, 100, 25, 200, 40, 500 };
 
-		public static void FortuneWheel()
+		/// <summary>What the wheel and the shop both hold: the camera, the tween helper, the shaker, navigation, the currency and the sounds.</summary>
+		static (Shaker, Navigation) Managers()
 		{
 			MainCamera(null, new Vector3(0, 0, -10), 5);
 			GameObject managers = Obj("Managers", null);
@@ -21,6 +22,12 @@ namespace Example
 			var navigation = managers.Add<Navigation>();
 			managers.Add<CurrencyManager>();
 			Sounds();
+			return (shaker, navigation);
+		}
+
+		public static void FortuneWheel()
+		{
+			(Shaker shaker, Navigation navigation) = Managers();
 
 			GameObject wheel = Sprite("Wheel", null, Vector3.zero, "wheel").gameObject;
 			var sliceManager = wheel.Add<CircleSliceManager>();
@@ -69,13 +76,7 @@ namespace Example
 
 		public static void Shop()
 		{
-			MainCamera(null, new Vector3(0, 0, -10), 5);
-			GameObject managers = Obj("Managers", null);
-			managers.Add<Helper>();
-			var shaker = managers.Add<Shaker>();
-			var navigation = managers.Add<Navigation>();
-			managers.Add<CurrencyManager>();
-			Sounds();
+			(Shaker shaker, Navigation navigation) = Managers();
 
 			(Transform canvas, Transform top, Transform center, Transform bottom) = Canvas();
 			var cards = new List<GameObject>();
