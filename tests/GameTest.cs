@@ -77,6 +77,20 @@ public abstract class GameTest : IDisposable
 		Do("tap 540 900");
 	}
 
+	/// <summary>Runs frames until the balls have fallen into the recycler.</summary>
+	protected static void FallToGameOver()
+	{
+		for (int i = 0; i < 900 && !GlobalData.isInGameOver; i++) Engine.Frame();
+	}
+
+	/// <summary>Ends the run by letting the balls fall, then refuses the revival.</summary>
+	protected static void EndRun()
+	{
+		FallToGameOver();
+		Do("click PopUpNo");
+		Run(1);
+	}
+
 	protected static Slice[] Slices => Engine.SceneObjects.Select(go => go.GetComponent<Slice>()).Where(s => s != null).ToArray();
 
 	static SlicePosition Pillar(BallPosition position) =>

@@ -13,6 +13,13 @@ public class MenuTests : GameTest
 
 	static bool Popup(string image) => Shown(image) && Shown("PopUpCanvas");
 
+	/// <summary>Stores the daily offer's time in the form IncentiveService writes it.</summary>
+	static void DailyOfferClaimedHoursAgo(double hours)
+	{
+		DateTime before = DateTime.Now.AddHours(-hours);
+		PlayerPrefs.SetString("keyDailyOfferTime", before.Year + "_" + before.Month + "_" + before.Day + "_" + before.Hour + "_" + before.Minute + "_" + before.Second);
+	}
+
 	[Fact]
 	public void SettingsSlideInOverTheMenuAndToggleSoundAndMusic()
 	{
@@ -45,8 +52,7 @@ public class MenuTests : GameTest
 		Stats.UpdateStats(5, 0, 5);
 		Stats.UpdateStats(5, 0, 5);
 		Stats.UpdateStats(5, 0, 5);
-		DateTime before = DateTime.Now.AddHours(-7);
-		PlayerPrefs.SetString("keyDailyOfferTime", before.Year + "_" + before.Month + "_" + before.Day + "_" + before.Hour + "_" + before.Minute + "_" + before.Second);
+		DailyOfferClaimedHoursAgo(7);
 		Load(Scenes.GamePlay);
 		Do("click FirstTimeRuby");
 		Do("click DailyRuby");
@@ -76,8 +82,7 @@ public class MenuTests : GameTest
 		Assert.False(Shown("DailyRuby"));
 		Assert.NotEqual(string.Empty, PlayerPrefs.GetString("keyDailyOfferTime"));
 
-		DateTime before = DateTime.Now.AddHours(-5.9);
-		PlayerPrefs.SetString("keyDailyOfferTime", before.Year + "_" + before.Month + "_" + before.Day + "_" + before.Hour + "_" + before.Minute + "_" + before.Second);
+		DailyOfferClaimedHoursAgo(5.9);
 		Load(Scenes.GamePlay);
 		Assert.False(Shown("DailyRuby"));
 	}
@@ -169,7 +174,7 @@ public class MenuTests : GameTest
 		StartRun();
 		Play(5);
 		int score = ScoreManager.score;
-		for (int i = 0; i < 900 && !GlobalData.isInGameOver; i++) Engine.Frame();
+		FallToGameOver();
 		Assert.Contains(Events.Events, e => e.name == "Played_With_Character_" && (string)e.data["name"] == "char0");
 		Assert.Contains(Events.Events, e => e.name == "Score_Ranges" && (string)e.data["range"] == "score_" + (score / 10 * 10 + 10));
 	}
@@ -191,9 +196,7 @@ public class MenuTests : GameTest
 	{
 		StartRun();
 		Assert.Equal(new[] { "banner" }, AdManager.Shown);
-		for (int i = 0; i < 900 && !GlobalData.isInGameOver; i++) Engine.Frame();
-		Do("click PopUpNo");
-		Run(1);
+		EndRun();
 		Assert.Equal(new[] { "banner", "interstitial" }, AdManager.Shown);
 		Assert.False(AdExpert.IsInterstitialAdPending);
 	}

@@ -5,14 +5,6 @@ using Xunit;
 /// <summary>The run: playing, the tutorial, pickups, pause, revival and the rules beneath them.</summary>
 public class RunTests : GameTest
 {
-	/// <summary>Ends the run by letting the balls fall, then refuses the revival.</summary>
-	static void EndRun()
-	{
-		for (int i = 0; i < 900 && !GlobalData.isInGameOver; i++) Engine.Frame();
-		Do("click PopUpNo");
-		Run(1);
-	}
-
 	[Fact]
 	public void ARunClimbsScoresByHeightAndEndsOnTheMenuWithItsScores()
 	{
@@ -126,7 +118,7 @@ public class RunTests : GameTest
 	{
 		StartRun();
 		Play(8);
-		for (int i = 0; i < 900 && !GlobalData.isInGameOver; i++) Engine.Frame();
+		FallToGameOver();
 		int last = ScoreManager.score;
 		Assert.True(Shown("VideoRevivalImage"));
 		Run(6);
