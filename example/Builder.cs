@@ -50,6 +50,14 @@ namespace Example
 			return label;
 		}
 
+		/// <summary>A button whose label is the language text keyed by <paramref name="key"/>.</summary>
+		public static Button LocalizedBtn(string name, Transform parent, float x, float y, UnityAction onClick, string key, float width = 160, float height = 120)
+		{
+			Button button = Btn(name, parent, x, y, onClick, null, width, height);
+			Localized(key, button.transform, 0, 0);
+			return button;
+		}
+
 		public static Image Picture(string name, Transform parent, float x, float y, float width, float height, string sprite = null)
 		{
 			Image image = Ui(name, parent, x, y, width, height).Add<Image>();

@@ -157,7 +157,7 @@ namespace Example
 			meterMarker.middle = markerColliders[1];
 			meterMarker.right = markerColliders[2];
 
-			GameObject tutorialObject = Obj("Tutorial", null);
+			GameObject tutorialObject = Obj("TutorialGuide", null);
 			tutorialObject.Add<Rigidbody>().isKinematic = true;
 			var tutorial = tutorialObject.Add<Tutorial>();
 			tutorial.layer = 1 << Layers.slice;
@@ -230,7 +230,8 @@ namespace Example
 			var ui = menuObject.Add<UIManager>();
 			ui.camHolder = camHolder;
 
-			ui.menuOverlay = Btn("MenuOverlay", canvas, 0, 0, game.StartGame, null, 1080, 1920).gameObject;
+			// The full-screen play button is Top's first child, so every other part of the canvas is drawn over it.
+			ui.menuOverlay = Btn("MenuOverlay", top, 0, -960, game.StartGame, null, 1080, 1920).gameObject;
 			ui.menuOverlay.GetComponent<Image>().color = new Color(0, 0, 0, 0);
 			input.taptap = Picture("TapHint", canvas, 0, -300, 200, 200, "tap_hint").gameObject;
 
@@ -254,7 +255,7 @@ namespace Example
 			ui.UIBestScore = uiBest;
 			ui.score = uiScore.rectTransform();
 			ui.best = uiBest.rectTransform();
-			Btn("Share", uiBest.transform, 330, 0, () => Permission.Instance.OpenPermissionPopup(), "Share", 140, 80);
+			LocalizedBtn("Share", uiBest.transform, 330, 0, () => Permission.Instance.OpenPermissionPopup(), "share", 140, 80);
 
 			// Facebook, under the logo.
 			Transform fbRow = Ui("FacebookRow", ui.logo, 0, -140).transform;
@@ -325,8 +326,8 @@ namespace Example
 			toggle.musicOn = Blank("music_on");
 			toggle.musicOff = Blank("music_off");
 			ui.tutorial = Btn("Tutorial", center, 0, -1450, game.ReplayTutorial, "Tutorial").rectTransform();
-			ui.language = Btn("Language", center, 0, -1700, () => navigation.LoadLevel(Navigation.LEVEL.LANGUAGE), "Language").rectTransform();
-			ui.home = Btn("Home", bottom, 0, -650, () => { ui.HideSettingsUI(); ui.ShowMenuUI(); }, "Home").rectTransform();
+			ui.language = LocalizedBtn("Language", center, 0, -1700, () => navigation.LoadLevel(Navigation.LEVEL.LANGUAGE), "language").rectTransform();
+			ui.home = LocalizedBtn("Home", bottom, 0, -650, () => { ui.HideSettingsUI(); ui.ShowMenuUI(); }, "home").rectTransform();
 
 			// The run.
 			score.UIScore = Label("GamePlayScore", top, 0, -150, "0");
@@ -335,7 +336,7 @@ namespace Example
 			ui.gamePlayRuby = score.UIStar.gameObject;
 			Btn("Pause", score.UIScore.transform, -420, 0, game.Pause, "Pause", 140, 100);
 			ui.tutorialTitle = Label("TutorialTitle", top, 0, -300, "Tap the slice under the ball", 800).gameObject;
-			ui.tutorialOk = Btn("TutorialOk", bottom, 0, 200, game.EndTutorial, "OK").gameObject;
+			ui.tutorialOk = LocalizedBtn("TutorialOk", bottom, 0, 200, game.EndTutorial, "ok").gameObject;
 			Text fps = Label("FPS", top, -480, -30, string.Empty, 100);
 			fps.gameObject.Add<FPS>().FPS_Text = fps;
 
@@ -347,6 +348,7 @@ namespace Example
 			fightPopup.rank2Icon = Picture("Rank2Icon", fight.transform, 120, 0, 60, 60, "profile");
 			fightPopup.rank2Name = Label("Rank2Name", fight.transform, 270, 0, string.Empty, 200);
 			fightPopup.rank2Score = Label("Rank2Score", fight.transform, 450, 0, string.Empty, 120);
+			fight.SetActive(false);
 
 			// Gifts received show over everything, in their own canvas kept across scenes.
 			GameObject gifts = Ui("GiftNotification", null, 0, 0, 1080, 1920);

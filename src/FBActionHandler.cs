@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
+using com.ralvetro.services.Analytics;
 using UnityEngine;
 
 /// <summary>
-/// The scene's side of Facebook: starts FBManager, passes its results on as events and fills the
-/// score and friend rows.
+/// The scene's side of Facebook: starts FBManager, logs its results, reports a login to analytics and
+/// fills the score and friend rows.
 /// </summary>
 public class FBActionHandler : MonoBehaviour {
 
 	public static FBActionHandler Instance;
-
-	public static Action<FB_EVENTS> OnFBEvent = delegate{};
 
 	public string appLinkId = CONSTANT.FB_APP_LINK;
 	public string fbShareImageLink = CONSTANT.FB_IMAGE;
@@ -30,7 +29,7 @@ public class FBActionHandler : MonoBehaviour {
 
 	public static void FireFBEvent (FB_EVENTS fbEvent) {
 		Debug.Log("Facebook event: " + fbEvent);
-		OnFBEvent(fbEvent);
+		if (fbEvent == FB_EVENTS.LOGIN_SUCCESS) AnalyticsService.Report("Facebook_Logged_In");
 	}
 
 	public void LoadScorePanel () {

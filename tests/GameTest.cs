@@ -43,7 +43,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>No script threw while the test ran.</summary>
-	public void Dispose() => Assert.Empty(Engine.Errors);
+	public virtual void Dispose() => Assert.Empty(Engine.Errors);
 
 	protected const string TutorialDone = "keyTutorialDone";
 

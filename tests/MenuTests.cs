@@ -21,29 +21,32 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void SettingsSlideInOverTheMenuAndToggleSoundAndMusic()
+	public void TappedSettingsSlideInOverTheMenuAndToggleSoundAndMusicAndATapBesideTheButtonsPlays()
 	{
 		Load(Scenes.GamePlay);
 		Run(1);
 		Assert.True(OnScreen("Logo"));
-		Do("click Settings");
+		Do("tap Settings");
 		Run(1);
 		Assert.True(OnScreen("settings"));
 		Assert.False(OnScreen("Logo"));
 
-		Do("click SoundToggle");
+		Do("tap SoundToggle");
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Equal("sound_off", Get("SoundToggle").GetComponent<UnityEngine.UI.Image>().sprite.name);
-		Do("click MusicToggle");
+		Do("tap MusicToggle");
 		Assert.Equal("music_off", Get("MusicToggle").GetComponent<UnityEngine.UI.Image>().sprite.name);
 		Assert.False(SoundManager.instance.sound_Bg.isPlaying);
-		Do("click SoundToggle");
+		Do("tap SoundToggle");
 		Assert.Equal(1, AudioListener.volume);
 
-		Do("click Home");
+		Do("tap Home");
 		Run(1);
 		Assert.True(OnScreen("Logo"));
 		Assert.False(OnScreen("settings"));
+		Assert.False(GlobalData.isInGamePlay);
+		Do("tap 540 900");
+		Assert.True(GlobalData.isInGamePlay);
 	}
 
 	[Fact]
@@ -156,13 +159,15 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void SharingAsksForTheStoragePermissionOnceThenShares()
+	public void SharingAsksForTheStoragePermissionOnceThenSharesOncePerPressAfterReloads()
 	{
 		Stats.UpdateStats(42, 0, 5);
 		Load(Scenes.GamePlay);
+		Load(Scenes.GamePlay);
+		Load(Scenes.GamePlay);
 		Run(1);
-		Do("click Share");
-		Do("click Share");
+		Do("tap Share");
+		Do("tap Share");
 		Assert.Equal(2, NativeActivity.Shared.Count);
 		Assert.Equal("I just managed a score of 42 meters! Can you beat it? " + CONSTANT.RATE_URL, NativeActivity.Shared[0]);
 		Assert.True(NativeActivity.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE));

@@ -125,7 +125,7 @@ public class RunTests : GameTest
 		Assert.True(Shown("RevivalButton"));
 		Assert.False(GlobalData.isInGamePlay);
 
-		Do("click RevivalButton");
+		Do("tap RevivalButton");
 		Run(0.1f);
 		Assert.True(GlobalData.isInRevival);
 		Assert.True(GlobalData.isInGamePlay);

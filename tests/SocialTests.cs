@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using System;
+using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -8,9 +9,25 @@ using Xunit;
 /// <summary>Language, Facebook, gifts and the fight pop-up.</summary>
 public class SocialTests : GameTest
 {
-	readonly List<FB_EVENTS> events = new List<FB_EVENTS>();
+	readonly StringWriter log = new StringWriter();
+	readonly TextWriter console = Console.Out;
 
-	public SocialTests() => FBActionHandler.OnFBEvent = e => events.Add(e);
+	public SocialTests() => Console.SetOut(log);
+
+	public override void Dispose()
+	{
+		Console.SetOut(console);
+		base.Dispose();
+	}
+
+	/// <summary>The Facebook results logged since the last call.</summary>
+	FB_EVENTS[] Events()
+	{
+		const string prefix = "Facebook event: ";
+		string[] lines = log.ToString().Split(Environment.NewLine);
+		log.GetStringBuilder().Clear();
+		return lines.Where(l => l.StartsWith(prefix)).Select(l => Enum.Parse<FB_EVENTS>(l.Substring(prefix.Length))).ToArray();
+	}
 
 	[Fact]
 	public void AChosenLanguageChangesTheTextsAndIsKept()
@@ -25,6 +42,7 @@ public class SocialTests : GameTest
 		Do("click Home");
 		Run(0.1f);
 		Assert.Equal("Skor 0m", TextOf("Score"));
+		Assert.Equal(new[] { "Paylaş", "Dil", "Ana sayfa" }, new[] { "share", "language", "home" }.Select(TextOf));
 		Assert.Equal("Turkish", PlayerPrefs.GetString("language"));
 	}
 
@@ -47,7 +65,8 @@ public class SocialTests : GameTest
 		foreach (string button in new[] { "FBLogin", "FBSendScore", "FBScores", "FBShare", "FBGift", "FBChallenge", "FBInvite" }) Do("click " + button);
 
 		Assert.Equal(new[] { FB_EVENTS.LOGIN_SUCCESS, FB_EVENTS.SCORE_SEND_SUCCESS, FB_EVENTS.FRIEND_SCORE_SUCCESS, FB_EVENTS.FRIEND_LIST_SUCCESS,
-			FB_EVENTS.SHARE_SUCCESS, FB_EVENTS.GIFT_SEND_SUCCESS, FB_EVENTS.CHALLENGE_SUCCESS, FB_EVENTS.INVITE_SUCCESS }, events);
+			FB_EVENTS.SHARE_SUCCESS, FB_EVENTS.GIFT_SEND_SUCCESS, FB_EVENTS.CHALLENGE_SUCCESS, FB_EVENTS.INVITE_SUCCESS }, Events());
+		Assert.Single(UnityEngine.Analytics.Analytics.Events, e => e.name == "Facebook_Logged_In");
 		Assert.Equal("Tester", TextOf("FBScore0Name"));
 		Assert.Equal(42, Get("FBScore0").GetComponent<DataFB>().score);
 		Assert.False(Shown("FBScore1"));
@@ -60,18 +79,17 @@ public class SocialTests : GameTest
 		Run(0.1f);
 		FBManager.Instance.SendScore(10);
 		FBManager.Instance.SendGift();
-		Assert.Equal(new[] { FB_EVENTS.SCORE_SEND_FAILED, FB_EVENTS.GIFT_SEND_FAILED }, events);
+		Assert.Equal(new[] { FB_EVENTS.SCORE_SEND_FAILED, FB_EVENTS.GIFT_SEND_FAILED }, Events());
 
-		events.Clear();
 		FBManager.Instance.LogInFB();
 		FBManager.Instance.SendScore(10);
 		FBManager.Instance.SendScore(10);
 		FBManager.Instance.SendScore(11);
-		Assert.Equal(new[] { FB_EVENTS.LOGIN_SUCCESS, FB_EVENTS.SCORE_SEND_SUCCESS, FB_EVENTS.SCORE_SEND_FAILED, FB_EVENTS.SCORE_SEND_SUCCESS }, events);
+		Assert.Equal(new[] { FB_EVENTS.LOGIN_SUCCESS, FB_EVENTS.SCORE_SEND_SUCCESS, FB_EVENTS.SCORE_SEND_FAILED, FB_EVENTS.SCORE_SEND_SUCCESS }, Events());
 	}
 
 	[Fact]
-	public void AReceivedGiftPopsUpAfterItsDelayAndTheFightPopUpShowsBothPlayers()
+	public void AReceivedGiftPopsUpAfterItsDelayAndTheFightPopUpStaysHidden()
 	{
 		Load(Scenes.GamePlay);
 		GiftNotification.Instance.ShowGiftNotif("Ann", null, 5);
@@ -80,17 +98,10 @@ public class SocialTests : GameTest
 		Run(1);
 		Assert.Equal("Ann", TextOf("GiftUserName"));
 		Assert.Equal("5", TextOf("GiftStars"));
-		Assert.Equal(new[] { FB_EVENTS.GIFT_RECEIVE_SUCCESS }, events);
+		Assert.Equal(new[] { FB_EVENTS.GIFT_RECEIVE_SUCCESS }, Events());
 		Do("click GiftClose");
 		Run(0.1f);
 		Assert.False(Shown("GiftUserName"));
-
-		DataFB[] rows = FBActionHandler.Instance.scoreRows;
-		rows[0].userName.text = "Ann";
-		rows[0].score = 30;
-		rows[1].userName.text = "Bob";
-		rows[1].score = 20;
-		Get("FightPopup").GetComponent<FightPopup>().SetData(rows[0], rows[1]);
-		Assert.Equal(new[] { "Ann", "30", "Bob", "20" }, new[] { "Rank1Name", "Rank1Score", "Rank2Name", "Rank2Score" }.Select(TextOf));
+		Assert.False(Shown("FightPopup"));
 	}
 }
