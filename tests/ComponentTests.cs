@@ -74,12 +74,9 @@ public class ComponentTests : GameTest
 			ball.AddComponent<Speed>();
 			new GameObject("Test").AddComponent<BoxCollider2D>().gameObject.AddComponent<Test>();
 		});
-		var log = new StringWriter();
-		TextWriter console = System.Console.Out;
-		System.Console.SetOut(log);
+		StringWriter log = CaptureLog();
 		Load(9);
 		Run(0.6f);
-		System.Console.SetOut(console);
 
 		Rigidbody2D rb = Get("TestBall").GetComponent<Rigidbody2D>();
 		Assert.Equal(10, rb.velocity.magnitude, 3);

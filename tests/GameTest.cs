@@ -42,8 +42,23 @@ public abstract class GameTest : IDisposable
 		Localize.Instance.ChangeLanguage("English");
 	}
 
+	TextWriter console;
+
+	/// <summary>From here on what the game logs is kept in the returned writer, not printed; Dispose prints again.</summary>
+	protected StringWriter CaptureLog()
+	{
+		console ??= Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		return log;
+	}
+
 	/// <summary>No script threw while the test ran.</summary>
-	public virtual void Dispose() => Assert.Empty(Engine.Errors);
+	public void Dispose()
+	{
+		if (console != null) Console.SetOut(console);
+		Assert.Empty(Engine.Errors);
+	}
 
 	protected const string TutorialDone = "keyTutorialDone";
 

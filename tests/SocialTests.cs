@@ -9,16 +9,9 @@ using Xunit;
 /// <summary>Language, Facebook, gifts and the fight pop-up.</summary>
 public class SocialTests : GameTest
 {
-	readonly StringWriter log = new StringWriter();
-	readonly TextWriter console = Console.Out;
+	readonly StringWriter log;
 
-	public SocialTests() => Console.SetOut(log);
-
-	public override void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
+	public SocialTests() => log = CaptureLog();
 
 	/// <summary>The Facebook results logged since the last call.</summary>
 	FB_EVENTS[] Events()
