@@ -196,14 +196,14 @@ namespace Example
 			return slice;
 		}
 
-		/// <summary>A falling pickup prefab: its collider sits on a child of the model, and the body on the root takes the trigger messages.</summary>
+		/// <summary>A falling pickup prefab: its collider sits on a child beside the model, so a collected pickup still meets its recycler, and the body on the root takes the trigger messages.</summary>
 		static GameObject Pickup<T>(string name, int layer) where T : MonoBehaviour
 		{
 			GameObject root = Engine.CreatePrefab(name);
 			root.Add<Rigidbody>().isKinematic = true;
 			root.Add<Fall>();
 			GameObject components = Sprite(name + "Model", root.transform, Vector3.zero, name.ToLower()).gameObject;
-			GameObject collider = Obj(name + "Collider", components.transform, Vector3.zero, layer);
+			GameObject collider = Obj(name + "Collider", root.transform, Vector3.zero, layer);
 			Box(collider, Vector3.one * 0.5f, true);
 			GameObject particle = Obj(name + "Particle", root.transform);
 			particle.Add<ParticleSystem>();

@@ -68,7 +68,8 @@ public class AchievementService : MonoBehaviour
             else
                 PlayerPrefs.SetInt(achievementID, 1);
 #if UNITY_ANDROID
-            Social.ReportProgress(achievementID, progress, (bool success) => { });
+            // A failed report forgets the key, so the achievement is reported again next time.
+            Social.ReportProgress(achievementID, progress, (bool success) => { if (!success) PlayerPrefs.DeleteKey(achievementID); });
 #elif UNITY_IOS
 		UnlockAchievementIOS(achievementID, progress);
 #endif

@@ -512,8 +512,9 @@ public class Ball : MonoBehaviour {
 		isToFreeFallAfterBoost = true;
 
 		// Moves the ball back 25 in the lane-difficulty distance, so the distance bands in
-		// Difficulty are entered later after a boost.
-		distanceTravelled -= 25;
+		// Difficulty are entered later after a boost. The start point moves, because Update
+		// computes the distance from it every frame.
+		spwanedAtDistance += 25;
 
 		character.BoostEnd();
 	}

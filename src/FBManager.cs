@@ -532,8 +532,8 @@ public class FBManager :MonoBehaviour
 			FBActionHandler.FireFBEvent(FB_EVENTS.FRIEND_LIST_FAILED);
 			return ;
 		}
-		FBActionHandler.FireFBEvent(FB_EVENTS.FRIEND_LIST_SUCCESS);
 		friendList = Util.DeserializeScores (result.RawResult);
+		FBActionHandler.FireFBEvent(FB_EVENTS.FRIEND_LIST_SUCCESS);
 		FBActionHandler.Instance.LoadFriends ();
 	}
 	

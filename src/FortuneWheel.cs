@@ -38,16 +38,26 @@ public class FortuneWheel : MonoBehaviour
 	void OnEnable()
 	{
 		StoreEvents.OnCurrencyBalanceChanged += OnCurrencyBalanceChanged;
+		// A paid spin stopped by OnDisable spins again, so its prize is still given.
+		if (isFortuneWheelSpinning)
+		{
+			StartCoroutine(Spining());
+		}
 	}
 
 	/// <summary>
 	/// Unsubscribing here keeps a disabled wheel from receiving balance events. CancelInvoke drops
-	/// any pending HideNotSufficientMsg.
+	/// any pending HideNotSufficientMsg, so the message is put back hidden here instead.
 	/// </summary>
 	void OnDisable()
 	{
 		StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
 		CancelInvoke();
+		if (isBusy)
+		{
+			isBusy = false;
+			notSufficientMsgRect.anchoredPosition = notSufficientMsgHiddenPos;
+		}
 		SoundManager.instance.StopSound(SoundManager.instance.sound_spin_running);
 	}
 

@@ -35,9 +35,9 @@ public class GiftNotification : MonoBehaviour {
 
 	IEnumerator EnableGiftPopup(GameObject go)
 	{
-		// Delay uses the running count, which never resets: first popup waits 3s, second 6s, third
-		// 9s.
+		// Delay uses the count of popups still waiting: gifts received together wait 3s, 6s, 9s.
 		yield return new WaitForSeconds(count * 3f);
+		count --;
 		FBActionHandler.FireFBEvent(FB_EVENTS.GIFT_RECEIVE_SUCCESS);
 		if(go)
 		{

@@ -29,6 +29,20 @@ public class IStoreEvents : MonoBehaviour
     }
 
     /// <summary>
+    /// The store events are static, so a destroyed copy takes its handlers off them.
+    /// </summary>
+    void OnDestroy()
+    {
+        StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
+        StoreEvents.OnItemPurchaseStarted -= OnItemPurchaseStarted;
+        StoreEvents.OnItemPurchased -= OnItemPurchased;
+
+        StoreEvents.OnMarketPurchaseCancelled -= OnMarketPurchaseCancelled;
+
+        StoreEvents.OnUnexpectedStoreError -= OnUnexpectedStoreError;
+    }
+
+    /// <summary>
     /// The static flag means the restore handlers are attached once per process, however many
     /// instances call this. A second subscription would show every restore popup twice.
     /// </summary>

@@ -385,6 +385,9 @@ public class Notification : MonoBehaviour
                         isClicked = false;
                     });
                     break;
+                // The game sets no price for a coin revival, so confirming it closes like a failed
+                // revival.
+                case TYPE.REVIVAL_BY_COIN:
                 case TYPE.ERROR_REVIVAL:
                     ClosePopUp((bool isClosed) =>
                     {

@@ -19,11 +19,18 @@ public class Permission : MonoBehaviour {
 
 	void Start ()
 	{
-		// These handlers are never removed, so a destroyed instance would stay subscribed to the
-		// native events.
+		// OnDestroy removes these handlers, so a destroyed instance does not stay subscribed to
+		// the native events.
 		NativeActivity.OnPermissionGranted += OnPermissionGranted;
 		NativeActivity.OnPermissionDeniedOnce += OnPermissionDenied;
 		NativeActivity.OnPermissionDeniedForever += OnPermissionDeniedForever;
+	}
+
+	void OnDestroy ()
+	{
+		NativeActivity.OnPermissionGranted -= OnPermissionGranted;
+		NativeActivity.OnPermissionDeniedOnce -= OnPermissionDenied;
+		NativeActivity.OnPermissionDeniedForever -= OnPermissionDeniedForever;
 	}
 
 	/* 

@@ -9,6 +9,15 @@ public class Ruby : MonoBehaviour
     public GameObject particle;
     public GameObject components;
 
+    /// <summary>
+    /// A pooled gem is taken again by being enabled, so it is shown again with its particle off.
+    /// </summary>
+    void OnEnable()
+    {
+        components.SetActive(true);
+        particle.SetActive(false);
+    }
+
     void OnTriggerEnter(Collider coll)
     {
         int layer = coll.gameObject.layer;

@@ -111,12 +111,14 @@ public class ScrollRectSnap : MonoBehaviour
         itemHolderRect.anchorMin = new Vector2(0, 0);
         Rect itemHolderRectRect = itemHolderRect.rect;
         itemHolderRectRect.Set(0, 0, 0, 0);
+        itemHolderRect.sizeDelta = itemHolderRectRect.size;
 
         RectTransform ScrollPanelRect = ScrollPanel.AddComponent<RectTransform>();
         ScrollPanelRect.anchorMax = new Vector2(.5f, .5f);
         ScrollPanelRect.anchorMin = new Vector2(.5f, .5f);
         Rect ScrollPanelRectRect = ScrollPanelRect.rect;
         ScrollPanelRectRect.Set(0, 0, 100, 100);
+        ScrollPanelRect.sizeDelta = ScrollPanelRectRect.size;
 
         ScrollRect ScrollRect = ItemHolder.AddComponent<ScrollRect>();
         ScrollRect.content = ScrollPanelRect;

@@ -33,6 +33,11 @@ public class SliceManager : MonoBehaviour
 
     public void Slide(Slice slice)
     {
+        // A slice already out is in the queue once and stays there.
+        if (slice.isOutSide)
+        {
+            return;
+        }
         // At most one slice per active ball stays out; the oldest slides back in before a new one
         // leaves.
         if (previousSlices.Count > Difficulty.instance.numberOfActiveBalls - 1)

@@ -122,6 +122,19 @@ public abstract class GameTest : IDisposable
 		return slice;
 	}
 
+	/// <summary>Taps the slice of the pickup's pillar just below it, so that the pickup falls on it.</summary>
+	protected static void CatchOnSlice(Transform pickup)
+	{
+		float x = pickup.position.x;
+		TapSliceBelow(x < -1 ? SlicePosition.Left : x < 1 ? SlicePosition.Middle : SlicePosition.Right, pickup.position.y - 1);
+	}
+
+	/// <summary>Runs frames until the recycler has put the pickup back in its pool.</summary>
+	protected static void RunUntilRecycled(GameObject pickup)
+	{
+		for (int i = 0; i < 1200 && pickup.activeSelf; i++) Engine.Frame();
+	}
+
 	/// <summary>Plays as a player would: while the first ball falls, taps the slice of its pillar about two units below it.</summary>
 	protected static void Play(float seconds)
 	{

@@ -46,23 +46,30 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void ARubyThatFallsOnASlidOutSliceIsCredited()
+	public void ARubyThatFallsOnASlidOutSliceIsCreditedAndShowsAgainAtTheNextDrop()
 	{
 		StartRun();
 		ScoreManager.score = 60;
 		Engine.Frame();
 		Ruby ruby = Engine.SceneObjects.Select(go => go.GetComponent<Ruby>()).First(r => r != null && r.gameObject.activeSelf);
-		float x = ruby.transform.position.x;
-		TapSliceBelow(x < -1 ? SlicePosition.Left : x < 1 ? SlicePosition.Middle : SlicePosition.Right, ruby.transform.position.y - 1);
+		CatchOnSlice(ruby.transform);
 		Run(1);
 
 		Assert.Equal(1, Balance);
 		Assert.Equal("1", TextOf("GamePlayRuby"));
 		Assert.False(ruby.components.activeSelf);
+
+		// The recycler puts the gem back in the pool, and the next drop shows it again.
+		RunUntilRecycled(ruby.gameObject);
+		ScoreManager.score += 60;
+		Engine.Frame();
+		Assert.True(ruby.gameObject.activeSelf);
+		Assert.True(ruby.components.activeSelf);
+		Assert.False(ruby.particle.activeSelf);
 	}
 
 	[Fact]
-	public void ABoostLiftsEveryActiveBallTwentyFiveAboveTheHighest()
+	public void ABoostLiftsEveryActiveBallTwentyFiveAboveTheHighestAndSetsItsDistanceBack()
 	{
 		StartRun();
 		Play(3);
@@ -73,6 +80,20 @@ public class RunTests : GameTest
 		Assert.False(balls.isBoosting);
 		Assert.InRange(balls.ballTransforms[0].position.y, top + 24, top + 25);
 		Assert.True(balls.ballScripts[0].isToFreeFallAfterBoost);
+		// The lane-difficulty distance stays 25 behind the score.
+		Assert.Equal(ScoreManager.score - 25, balls.ballScripts[0].distanceTravelled);
+
+		// A collected boost pickup goes back to the pool and shows again at the next drop.
+		BoostManager.instance.DropBoost();
+		Boost boost = Engine.SceneObjects.Select(go => go.GetComponent<Boost>()).First(b => b != null && b.gameObject.activeSelf);
+		CatchOnSlice(boost.transform);
+		Run(1);
+		Assert.True(balls.isBoosting);
+		RunUntilRecycled(boost.gameObject);
+		BoostManager.instance.DropBoost();
+		Assert.True(boost.gameObject.activeSelf);
+		Assert.True(boost.components.activeSelf);
+		Assert.False(boost.particle.activeSelf);
 	}
 
 	[Fact]

@@ -19,11 +19,15 @@ public class StoreTests : GameTest
 	static bool Popup(string image, string title) => Shown(image) && TextOf("PopUpTitle") == title;
 
 	[Fact]
-	public void ASpinCostsAHundredAndCreditsThePrizeUnderTheNeedle()
+	public void ASpinCostsAHundredAndCreditsThePrizeUnderTheNeedleEvenIfTheWheelIsHiddenMeanwhile()
 	{
 		Visit("Wheel", 150);
 		Assert.Equal("150", TextOf("Balance"));
 		Do("click Spin");
+		Run(1);
+		GameObject wheel = FortuneWheelObject();
+		wheel.SetActive(false);
+		wheel.SetActive(true);
 		Run(14);
 
 		CircleSlice top = Engine.SceneObjects.Select(go => go.GetComponent<CircleSlice>()).Where(c => c != null).OrderByDescending(c => c.transform.up.y).First();
@@ -44,7 +48,20 @@ public class StoreTests : GameTest
 		Run(3);
 		Assert.DoesNotContain(Program.Show(), line => line.StartsWith("not_enough_rubies"));
 		Assert.Equal(99, Balance);
+
+		// Hidden while the message is up, the wheel shows it again at the next spin.
+		Do("click Spin");
+		Run(0.5f);
+		GameObject wheel = FortuneWheelObject();
+		wheel.SetActive(false);
+		Assert.DoesNotContain(Program.Show(), line => line.StartsWith("not_enough_rubies"));
+		wheel.SetActive(true);
+		Do("click Spin");
+		Run(0.5f);
+		Assert.Contains(Program.Show(), line => line.StartsWith("not_enough_rubies (540,"));
 	}
+
+	static GameObject FortuneWheelObject() => Engine.SceneObjects.First(go => go.GetComponent<FortuneWheel>() != null);
 
 	[Fact]
 	public void ABoughtCharacterIsOwnedAndWornByTheBalls()
