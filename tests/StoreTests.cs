@@ -25,7 +25,7 @@ public class StoreTests : GameTest
 		Assert.Equal("150", TextOf("Balance"));
 		Do("click Spin");
 		Run(1);
-		GameObject wheel = FortuneWheelObject();
+		GameObject wheel = Get("FortuneWheel");
 		wheel.SetActive(false);
 		wheel.SetActive(true);
 		Run(14);
@@ -52,7 +52,7 @@ public class StoreTests : GameTest
 		// Hidden while the message is up, the wheel shows it again at the next spin.
 		Do("click Spin");
 		Run(0.5f);
-		GameObject wheel = FortuneWheelObject();
+		GameObject wheel = Get("FortuneWheel");
 		wheel.SetActive(false);
 		Assert.DoesNotContain(Program.Show(), line => line.StartsWith("not_enough_rubies"));
 		wheel.SetActive(true);
@@ -60,8 +60,6 @@ public class StoreTests : GameTest
 		Run(0.5f);
 		Assert.Contains(Program.Show(), line => line.StartsWith("not_enough_rubies (540,"));
 	}
-
-	static GameObject FortuneWheelObject() => Engine.SceneObjects.First(go => go.GetComponent<FortuneWheel>() != null);
 
 	[Fact]
 	public void ABoughtCharacterIsOwnedAndWornByTheBalls()
