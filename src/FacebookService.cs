@@ -19,6 +19,6 @@ public class FacebookService : MonoBehaviour
     /// </summary>
     public static void LikeCyravanOnFacebook()
     {
-        Utils.isC4NOP(FB_CYRAVAN_PAGE_LINK);
+        Utils.OpenURL(FB_CYRAVAN_PAGE_LINK);
     }
 }

@@ -14,7 +14,7 @@ namespace Unity.Lang {
 		/// <summary>
 		/// Opens the address.
 		/// </summary>
-		public static void isC4NOP (string url) {
+		public static void OpenURL (string url) {
 			Application.OpenURL(url);
 		}
 	}
