@@ -423,7 +423,7 @@ public class Ball : MonoBehaviour {
 
 		// The ray is 0.5 units long, so a bounce needs the ball within half a unit above a slice
 		// on the layer mask.
-		Physics.Raycast (transform.position, Vector3.down, out hit, 0.5f, (int) layerMask);
+		Physics.Raycast (transform.position, Vector3.down, out hit, 0.5f, layerMask);
 
 		if (hit.collider == null) {
 			return;
@@ -446,7 +446,7 @@ public class Ball : MonoBehaviour {
 		
 		RaycastHit hit;
 
-		Physics.Raycast (transform.position, Vector3.up, out hit, 0.5f, (int) layerMask);
+		Physics.Raycast (transform.position, Vector3.up, out hit, 0.5f, layerMask);
 
 		if (hit.collider == null) {
 			return;

@@ -191,8 +191,8 @@ public class FBManager :MonoBehaviour
 		if (result.Error == null)
 		{
 			// Throws if the response has no first_name or id key; both are read by indexer.
-			ProfileName = "" + ((IDictionary<string, object>)result.ResultDictionary)["first_name"];
-			ID = "" + ((IDictionary<string, object>)result.ResultDictionary)["id"];
+			ProfileName = "" + result.ResultDictionary["first_name"];
+			ID = "" + result.ResultDictionary["id"];
 		}
 	}
 	
@@ -235,9 +235,9 @@ public class FBManager :MonoBehaviour
 	{
 		if (result.Error == null)
 		{
-			ProfileName = "" + ((IDictionary<string, object>)result.ResultDictionary)["first_name"];
+			ProfileName = "" + result.ResultDictionary["first_name"];
 			
-			ID = "" + ((IDictionary<string, object>)result.ResultDictionary)["id"];
+			ID = "" + result.ResultDictionary["id"];
 		
 			// LOGIN_SUCCESS fires only after the profile fields are read, so listeners can use
 			// ProfileName and ID.
@@ -320,13 +320,13 @@ public class FBManager :MonoBehaviour
 		object obj = null;
 		// Checked in order cancelled, error, request; a result with none of these keys fires no
 		// event.
-		if (((IDictionary<string, object>)result.ResultDictionary).TryGetValue ("cancelled", out obj)) {
+		if (result.ResultDictionary.TryGetValue ("cancelled", out obj)) {
 			FBActionHandler.FireFBEvent(FB_EVENTS.GIFT_SEND_CANCELLED);
 		}  
-		else if (((IDictionary<string, object>)result.ResultDictionary).TryGetValue ("error", out obj)){
+		else if (result.ResultDictionary.TryGetValue ("error", out obj)){
 			FBActionHandler.FireFBEvent(FB_EVENTS.GIFT_SEND_FAILED);
 		}
-		else if (((IDictionary<string, object>)result.ResultDictionary).TryGetValue ("request", out obj)){
+		else if (result.ResultDictionary.TryGetValue ("request", out obj)){
 			FBActionHandler.FireFBEvent(FB_EVENTS.GIFT_SEND_SUCCESS);
 		}
 	}
@@ -422,12 +422,12 @@ public class FBManager :MonoBehaviour
 			return;
 		}
 		object obj = null;
-		if (((IDictionary<string, object>)result.ResultDictionary).TryGetValue ("cancelled", out obj)){
+		if (result.ResultDictionary.TryGetValue ("cancelled", out obj)){
 			
 			Debug.Log("Request cancelled");
 			FBActionHandler.FireFBEvent(FB_EVENTS.CHALLENGE_CANCELLED);
 		}  
-		else if (((IDictionary<string, object>)result.ResultDictionary).TryGetValue ("request", out obj)){
+		else if (result.ResultDictionary.TryGetValue ("request", out obj)){
 			Debug.Log("Request sent");
 			FBActionHandler.FireFBEvent(FB_EVENTS.CHALLENGE_SUCCESS);
 		}

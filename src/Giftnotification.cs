@@ -21,7 +21,7 @@ public class GiftNotification : MonoBehaviour {
 	public void ShowGiftNotif(string name, Sprite image, int giftCount)
 	{
 		count ++;
-		GameObject MainClone = Instantiate(GiftPopup) as GameObject;
+		GameObject MainClone = Instantiate(GiftPopup);
 		GiftPopup go = MainClone.GetComponent<GiftPopup>();
 		go.transform.SetParent(Instance.transform);
 		go.transform.localScale = Vector3.one;

@@ -63,7 +63,7 @@ public class InputManager : MonoBehaviour
             Vector3 raycastPos = cam.ScreenToWorldPoint(Input.mousePosition);
 
             RaycastHit hit;
-            Physics.Raycast(raycastPos, cam.transform.forward, out hit, 12f, (int)layer);
+            Physics.Raycast(raycastPos, cam.transform.forward, out hit, 12f, layer);
 
             // A tap that hits no slice does nothing.
             if (hit.collider == null) return;

@@ -86,7 +86,7 @@ public class Notification : MonoBehaviour
     {
         StartCoroutine(ShowingProgressBar((bool isShown) =>
         {
-            isShowing(isShown ? true : false);
+            isShowing(isShown);
         }));
     }
 
@@ -343,7 +343,7 @@ public class Notification : MonoBehaviour
     {
         StartCoroutine(ClosingPopUp((bool isClosed) =>
         {
-            done(isClosed ? true : false);
+            done(isClosed);
         }));
     }
 

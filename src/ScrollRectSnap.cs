@@ -88,7 +88,7 @@ public class ScrollRectSnap : MonoBehaviour
         GameObject[] itemContainer = new GameObject[items.Count];
         for (int i = 0; i < items.Count; i++)
         {
-            GameObject obj = (GameObject)Instantiate(items[i]);
+            GameObject obj = Instantiate(items[i]);
             obj.name = items[i].name;
 
             obj.transform.SetParent(ScrollPanel.transform);

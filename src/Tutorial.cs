@@ -88,7 +88,7 @@ public class Tutorial : MonoBehaviour {
 			Vector3 pos = cam.ScreenToWorldPoint (Input.mousePosition);
 			RaycastHit hit;
 	
-			Physics.Raycast(pos, cam.transform.forward, out hit, 12f, (int) layer);
+			Physics.Raycast(pos, cam.transform.forward, out hit, 12f, layer);
 	
 			if (hit.collider == null) {
 				return;
