@@ -35,7 +35,6 @@ public class Difficulty : MonoBehaviour {
 	public static float GetJumpDuration () {
 
 		int score = ScoreManager.score;
-		int height = HeightCalculator.instance.GetCurrentHeight ();
 
 		// Duration drops by 0.0375 seconds at each threshold, which doubles from 25 to 3200, from
 		// 1.5 down to 1.2 seconds.
@@ -61,7 +60,6 @@ public class Difficulty : MonoBehaviour {
 
 	public static float GetJumpHeight () {
 		int score = ScoreManager.score;
-		int height = HeightCalculator.instance.GetCurrentHeight ();
 
 		// Enabling extra balls is tied to the height lookup, so it happens only when a jump asks
 		// for its height.

@@ -21,10 +21,9 @@ public class HeightCalculator : MonoBehaviour
     {
         if (GlobalData.isInRevival)
         {
-            Vector3 pos = transform.position;
             // After a revival the height continues from the previous run's score instead of
             // restarting at zero.
-            return (int)pos.y + Stats.GetLastGamePlayScore();
+            return (int)transform.position.y + Stats.GetLastGamePlayScore();
         }
         return (int)transform.position.y;
     }

@@ -25,9 +25,7 @@ public class LeaderboardService : MonoBehaviour {
     /// </summary>
     public static void ReportScore() {
         if (Social.localUser.authenticated) {
-            int score = ScoreManager.score;
-            string leaderboardID = LeaderboardService.LEADERBOARD_ID;
-            Social.ReportScore(score, leaderboardID, (bool success) => {
+            Social.ReportScore(ScoreManager.score, LEADERBOARD_ID, (bool success) => {
 
             });
         }

@@ -169,8 +169,7 @@ public class Slice : MonoBehaviour{
 			if (isToBounceDown) {
 
 				meshHolder.transform.localPosition = Vector3.Lerp (meshHolder.transform.localPosition, meshDownPos, bounceSpeed * Time.deltaTime);
-				Vector3 localPos = meshHolder.transform.localPosition;
-				if (Mathf.Abs(localPos.y - meshDownPos.y) < 0.01f) {
+				if (Mathf.Abs(meshHolder.transform.localPosition.y - meshDownPos.y) < 0.01f) {
 					isToBounceDown = false;
 				}
 			}

@@ -160,9 +160,7 @@ public class Tutorial : MonoBehaviour {
 			pos.x = 0.3f;
 		}
 
-		float ballY = ball.gameObject.transform.position.y;
-	
-		pos.y = ballY - 2f;	
+		pos.y = ball.gameObject.transform.position.y - 2f;	
 		pos.z = hand.transform.position.z;
 
 		hand.transform.position = pos;
