@@ -495,8 +495,8 @@ public class Ball : MonoBehaviour {
 	}
 
 	IEnumerator DoingBoost () {
-		// t increases by deltaTime/2, so the lift takes about two seconds whatever the frame rate.
-		for (float t = 0; t < 1; t += Time.deltaTime / 2) {
+		// t increases by deltaTime/boostTime, so the lift takes two seconds whatever the frame rate.
+		for (float t = 0; t < 1; t += Time.deltaTime / BoostManager.boostTime) {
 			transform.localPosition = Vector3.Lerp(boostStartPos, boostTargetPos, t);
 			character.Boosting(t);
 			yield return null;
@@ -514,7 +514,7 @@ public class Ball : MonoBehaviour {
 		// Moves the ball back 25 in the lane-difficulty distance, so the distance bands in
 		// Difficulty are entered later after a boost. The start point moves, because Update
 		// computes the distance from it every frame.
-		spwanedAtDistance += 25;
+		spwanedAtDistance += BoostManager.boostAmount;
 
 		character.BoostEnd();
 	}

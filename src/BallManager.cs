@@ -82,7 +82,7 @@ public class BallManager : MonoBehaviour {
 		isBoosting = true;
 		// All balls aim 25 units above the highest jumped ball, and 0.2 apart, so they do not
 		// overlap. Example: top at 10 gives 35, 35.2 and 35.4.
-		float height = MaxHeightInActiveBalls () + 25;
+		float height = MaxHeightInActiveBalls () + BoostManager.boostAmount;
 		if (ballTransforms[0].gameObject.activeInHierarchy) {
 			ballScripts[0].StartBoost(height, BallPosition.Left);
 		}

@@ -216,7 +216,7 @@ public class ScrollRectSnap : MonoBehaviour
             else
             {
                 // The other items are scaled back down to normal size (100% in this case)
-                items[i].transform.localScale = Vector3.Lerp(items[i].transform.localScale, new Vector3(1, 1, 1), 10 * Time.deltaTime);
+                items[i].transform.localScale = Vector3.Lerp(items[i].transform.localScale, V_1_1_1, 10 * Time.deltaTime);
                 // OnDeselect is raised every frame for every item that is not centred, so handlers
                 // must be cheap and tolerate repeated calls.
                 if (OnDeselect != null)
