@@ -103,8 +103,8 @@ public class PlayerData : MonoBehaviour {
     private int GetId(string name) {
         // Trim strips any of these letters from both ends, so "char12" gives 12; anything left
         // that is not digits makes int.Parse throw.
-        char[] tt = {'c','h','a','r'};
-        return int.Parse(name.Trim(tt));
+        char[] prefixLetters = {'c','h','a','r'};
+        return int.Parse(name.Trim(prefixLetters));
     }
 
     /// <summary>
